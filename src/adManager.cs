@@ -1,0 +1,109 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using GoogleMobileAds;
+using GoogleMobileAds.Api;
+using UnityEngine.Events;
+
+/// <summary>
+/// Rewarded-ad scene: it loads one video, shows it as soon as it loads, and every exit path returns
+/// to the "pubg" scene.
+/// </summary>
+public class adManager : MonoBehaviour {
+	RewardBasedVideoAd rewardBasedVideo;
+	public GameObject closeButton;
+	public Text adText;
+	
+    // Start is called before the first frame update
+    void Start() {
+		adText.text = "advert is loading";
+		string appId = "YOUR_ADMOB_APP_ID";
+		// This must run before any ad is requested below.
+		MobileAds.Initialize(appId);
+
+		// Instance is a shared singleton, so these handlers attach to the same object every time
+		// this scene starts.
+		this.rewardBasedVideo = RewardBasedVideoAd.Instance;
+
+		 // Called when an ad request has successfully loaded.
+		rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
+		// Called when an ad request failed to load.
+		rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
+		// Called when an ad is shown.
+		rewardBasedVideo.OnAdOpening += HandleRewardBasedVideoOpened;
+		// Called when the ad starts to play.
+		rewardBasedVideo.OnAdStarted += HandleRewardBasedVideoStarted;
+		// Called when the user should be rewarded for watching a video.
+		rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+		// Called when the ad is closed.
+		rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
+		// Called when the ad click caused the user to leave the application.
+		rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
+
+		this.RequestRewardBasedVideo();
+    }
+	
+	/// <summary>
+	/// Wired to the close button, which only becomes visible after a load failure.
+	/// </summary>
+	public void closeButtonVoid(){
+		rewardBasedVideo = null;
+		SceneManager.LoadScene("pubg");
+	}
+	
+	private void RequestRewardBasedVideo() {
+		string adUnitId = "YOUR_ADMOB_REWARDED_AD_UNIT_ID";
+		AdRequest request = new AdRequest.Builder().Build();
+		this.rewardBasedVideo.LoadAd(request, adUnitId);
+	}
+	
+	public void HandleRewardBasedVideoLoaded(object sender, EventArgs args) {
+		MonoBehaviour.print("HandleRewardBasedVideoLoaded event received");
+		// The ad is shown immediately on load, without waiting for the player to ask.
+		showAd();
+	}
+
+	public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args) {
+		MonoBehaviour.print("HandleRewardBasedVideoFailedToLoad event received with message: " + args.Message);
+		adText.text = "advert failed to load";
+		closeButton.SetActive(true);
+	}
+
+	public void HandleRewardBasedVideoOpened(object sender, EventArgs args) {
+		MonoBehaviour.print("HandleRewardBasedVideoOpened event received");
+	}
+
+	public void HandleRewardBasedVideoStarted(object sender, EventArgs args) {
+		MonoBehaviour.print("HandleRewardBasedVideoStarted event received");
+		// Starts loading the next video while this one plays.
+		RequestRewardBasedVideo();
+	}
+
+	public void HandleRewardBasedVideoClosed(object sender, EventArgs args) {
+		MonoBehaviour.print("HandleRewardBasedVideoClosed event received");
+		SceneManager.LoadScene("pubg");
+	}
+
+	public void HandleRewardBasedVideoRewarded(object sender, Reward args) {
+		// GetInt yields 0 when the key was never set, so the first reward gives exactly 5 keys.
+		PlayerPrefs.SetInt("keyCount", PlayerPrefs.GetInt("keyCount") + 5);
+		SceneManager.LoadScene("pubg");
+	}
+
+	public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args) {
+		MonoBehaviour.print("HandleRewardBasedVideoLeftApplication event received");
+		SceneManager.LoadScene("pubg");
+	}
+	
+	public void showAd(){
+		// Does nothing unless a video has finished loading.
+		if(rewardBasedVideo.IsLoaded()){
+			rewardBasedVideo.Show();
+			RequestRewardBasedVideo();
+		}
+		
+		
+	}
+	
+}

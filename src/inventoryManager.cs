@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using System.Linq;
+using UnityEngine.SceneManagement;
+
+public class inventoryManager : MonoBehaviour {
+	public GameObject panelPrefab;
+	public GameObject holderPanel;
+	public Canvas canvas;
+	public Camera camera1;
+	public Sprite fourbythree;
+	public Sprite other;
+	public GameObject holder;
+	
+	
+	// Start is called before the first frame update
+	void Start() {
+		Debug.Log(camera1.aspect);
+		if(camera1.aspect > 700f/1000f){
+			canvas.GetComponent<Image>().sprite = fourbythree;
+			// Wider screens get four grid columns, narrower ones three.
+			holder.GetComponent<GridLayoutGroup>().constraintCount = 4;
+		}else{
+			canvas.GetComponent<Image>().sprite = other;
+			holder.GetComponent<GridLayoutGroup>().constraintCount = 3;
+		}
+		string[] stringArray = PlayerPrefsX.GetStringArray("inventory");
+		List<string> stringList = stringArray.ToList();
+		
+		foreach (var item in stringList)
+		{
+			GameObject prefab = Instantiate(panelPrefab);
+			// Each saved name must match a sprite in Resources/ALL; otherwise Load returns null
+			// and the panel has no image.
+			Sprite sprite = Resources.Load<Sprite>("ALL/"+item);
+			prefab.GetComponent<Image>().sprite = sprite;
+			
+			string[] parts = item.Split(char.Parse("-"));
+			// Renames this object; the label is the text before the first "-".
+			this.name = parts.First();
+			
+			prefab.GetComponentInChildren<Text>().text = this.name;
+			// Passing false keeps the prefab's local layout values instead of its world position.
+			prefab.transform.SetParent(holderPanel.transform, false);
+			
+		}
+    }
+
+    // Update is called once per frame
+    void Update() {
+        
+    }
+	
+	public void menuClicked(){
+		SceneManager.LoadScene("pubg");
+	}
+}
