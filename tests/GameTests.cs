@@ -1,0 +1,57 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test drives the scripts through the host's step, as the program does.
+public class GameTests {
+	static string[] Inventory() => PlayerPrefsX.GetStringArray("inventory");
+
+	static void Reset(int keys) {
+		PlayerPrefs.SetInt("keyCount", keys);
+		PlayerPrefsX.SetStringArray("inventory", new string[0]);
+	}
+
+	[Fact]
+	public void ClassicSpinSpendsAKeyAndShowsTheSavedItem() {
+		Reset(2);
+		Host.Step("classic");
+		string screen = Host.Step("spin");
+		Assert.Contains("keyText: 1\n", screen);
+		Assert.EndsWith("buttons: confirm back\n", screen);
+		string saved = Assert.Single(Inventory());
+		Assert.Contains("recieveText: " + saved.Split('-')[0] + "\n", screen);
+		var names = Resources.LoadAll("CLASSIC", typeof(Sprite)).Select(s => s.name).ToList();
+		Transform slider = GameObject.Find("translatePanel").transform;
+		Assert.Equal(-75 * names.IndexOf(saved), slider.localPosition.x);
+
+		screen = Host.Step("confirm");
+		Assert.DoesNotContain("recieveText", screen);
+		Assert.EndsWith("buttons: spin confirm back\n", screen);
+		Assert.Equal(0, slider.localPosition.x);
+		Host.Step("back");
+		Assert.Equal(Host.Menu, SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void ClassicSpinWithNoKeysChangesNothing() {
+		Reset(0);
+		Host.Step("classic");
+		Assert.Contains("notEnoughKeyText: not enough keys\n", Host.Step("spin"));
+		Assert.Empty(Inventory());
+		Assert.Equal(0, PlayerPrefs.GetInt("keyCount"));
+	}
+
+	[Theory]
+	[InlineData(3f / 4, "fourbythree")]
+	[InlineData(9f / 16, "other")]
+	public void ClassicBackgroundFollowsTheScreen(float aspect, string background) {
+		Host.aspect = aspect;
+		Host.Step("classic");
+		Host.aspect = 9f / 16;
+		Assert.Equal(background, GameObject.Find("Canvas").GetComponent<Image>().sprite.name);
+	}
+}
