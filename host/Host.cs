@@ -16,6 +16,9 @@ public static class Host {
 	static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action> {
 		[Menu] = () => { },
 		["classic"] = Classic,
+		["aviator"] = () => Crate<aviatorController>("openCrate", "hidePanel", "menuClicked"),
+		["biker"] = () => Crate<bikerController>("spin", "confirm", "back"),
+		["desperado"] = () => Crate<desperadoController>("spin", "confirm", "back"),
 	};
 
 	public static void Main(string[] args) {
@@ -156,5 +159,26 @@ public static class Host {
 		crate.spinButton = Button("spin", items);
 		Button("confirm", items);
 		Button("back", items);
+	}
+
+	// The aviator, biker and desperado crates, which share their field names. Their panels are typed
+	// in the Unity scene; here each holds a sprite of the crate's folder, labelled with its name.
+	static void Crate<T>(string open, string keep, string back) where T : MonoBehaviour, new() {
+		GameObject o = Make(typeof(T).Name);
+		dynamic crate = o.AddComponent<T>();
+		Animator anim = o.AddComponent<Animator>();
+		anim.events["default"] = "pickItem";
+		GameObject items = Make("itemsPanel");
+		UnityEngine.Object[] sprites = Resources.LoadAll(SceneManager.GetActiveScene().name.ToUpper(), typeof(Sprite));
+		for (int i = 0; i < sprites.Length; i++) {
+			anim.events[(i + 1).ToString()] = "itemPicked";
+			Panel("Panel (" + i + ")", items, (Sprite)sprites[i], sprites[i].name);
+		}
+		crate.anim = anim;
+		crate.itemsPanel = items;
+		Receive(crate);
+		foreach (string method in new[] { open, keep, back }) {
+			Button(method, o);
+		}
 	}
 }

@@ -54,4 +54,23 @@ public class GameTests {
 		Host.aspect = 9f / 16;
 		Assert.Equal(background, GameObject.Find("Canvas").GetComponent<Image>().sprite.name);
 	}
+
+	[Theory]
+	[InlineData("aviator", "openCrate", "hidePanel", "menuClicked")]
+	[InlineData("biker", "spin", "confirm", "back")]
+	[InlineData("desperado", "spin", "confirm", "back")]
+	public void CrateShowsOneItemAndKeepsIt(string scene, string open, string keep, string back) {
+		Reset(0);
+		Host.Step(scene);
+		Host.Step(open);
+		string label = GameObject.Find("recieveText").GetComponent<Text>().text;
+		GameObject panel = SceneManager.objects.Single(o => o.name.StartsWith("Panel (") && o.GetComponentInChildren<Text>().text == label);
+		Assert.Same(panel.GetComponent<Image>().sprite, GameObject.Find("recieveImage").GetComponent<Image>().sprite);
+
+		Host.Step(keep);
+		Assert.Equal(new[] { label }, Inventory());
+		Assert.Null(GameObject.Find("recievePanel"));
+		Host.Step(back);
+		Assert.Equal(Host.Menu, SceneManager.GetActiveScene().name);
+	}
 }
