@@ -19,11 +19,11 @@ public static class Host {
 		["aviator"] = () => Crate<aviatorController>("openCrate", "hidePanel", "menuClicked"),
 		["biker"] = () => Crate<bikerController>("spin", "confirm", "back"),
 		["desperado"] = () => Crate<desperadoController>("spin", "confirm", "back"),
+		["inventory"] = Inventory,
 	};
 
 	public static void Main(string[] args) {
-		Load(args.Length > 0 ? args[0] : Menu);
-		Console.Write(Step(null));
+		Console.Write(Step(args.Length > 0 ? args[0] : Menu));
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			Console.Write(Step(line));
@@ -31,17 +31,19 @@ public static class Host {
 	}
 
 	// A scene's name loads that scene; any other line clicks the shown, enabled button of that name.
-	// The screens of the scenes that scripts leave on the way are printed too.
+	// A scene that loads and is left in the same step has its screen printed too.
 	public static string Step(string line) {
 		string screens = "";
-		if (line != null && scenes.ContainsKey(line)) {
+		bool unseen = scenes.ContainsKey(line);
+		if (unseen) {
 			Load(line);
 		} else {
 			Clickable().FirstOrDefault(o => o.name == line)?.GetComponent<Button>().onClick.Invoke();
 		}
 		while (SceneManager.requested != null || SceneManager.pending.Count > 0) {
 			if (SceneManager.requested != null) {
-				screens += Screen();
+				screens += unseen ? Screen() : "";
+				unseen = true;
 				Load(SceneManager.requested);
 			} else {
 				SceneManager.pending.Dequeue()();
@@ -180,5 +182,16 @@ public static class Host {
 		foreach (string method in new[] { open, keep, back }) {
 			Button(method, o);
 		}
+	}
+
+	static void Inventory() {
+		GameObject o = Make("inventoryManager");
+		inventoryManager inventory = o.AddComponent<inventoryManager>();
+		inventory.panelPrefab = Panel("panelPrefab", null);
+		inventory.holder = Make("holder");
+		inventory.holder.AddComponent<GridLayoutGroup>();
+		inventory.holderPanel = Make("holderPanel", inventory.holder);
+		Background(inventory);
+		Button("menu", o, "menuClicked");
 	}
 }

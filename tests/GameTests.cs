@@ -73,4 +73,27 @@ public class GameTests {
 		Host.Step(back);
 		Assert.Equal(Host.Menu, SceneManager.GetActiveScene().name);
 	}
+
+	[Fact]
+	public void InventoryShowsEachSavedItem() {
+		string item = Resources.LoadAll("ALL", typeof(Sprite)).Select(s => s.name).First(n => n.Contains("-"));
+		PlayerPrefsX.SetStringArray("inventory", new[] { item, "Nothing" });
+		Host.Step("inventory");
+		GameObject[] panels = GameObject.Find("holderPanel").transform.Cast<Transform>().Select(t => t.gameObject).ToArray();
+		Assert.Equal(new[] { item.Split('-')[0], "Nothing" }, panels.Select(p => p.GetComponentInChildren<Text>().text));
+		Assert.Equal(item, panels[0].GetComponent<Image>().sprite.name);
+		Assert.Null(panels[1].GetComponent<Image>().sprite);
+		Host.Step("menu");
+		Assert.Equal(Host.Menu, SceneManager.GetActiveScene().name);
+	}
+
+	[Theory]
+	[InlineData(3f / 4, 4)]
+	[InlineData(9f / 16, 3)]
+	public void InventoryColumnsFollowTheScreen(float aspect, int columns) {
+		Host.aspect = aspect;
+		Host.Step("inventory");
+		Host.aspect = 9f / 16;
+		Assert.Equal(columns, GameObject.Find("holder").GetComponent<GridLayoutGroup>().constraintCount);
+	}
 }
