@@ -20,6 +20,7 @@ public static class Host {
 		["biker"] = () => Crate<bikerController>("spin", "confirm", "back"),
 		["desperado"] = () => Crate<desperadoController>("spin", "confirm", "back"),
 		["inventory"] = Inventory,
+		["ad"] = Ad,
 	};
 
 	public static void Main(string[] args) {
@@ -54,6 +55,7 @@ public static class Host {
 	}
 
 	static void Load(string name) {
+		Send("OnDestroy");
 		SceneManager.objects.Clear();
 		SceneManager.pending.Clear();
 		SceneManager.requested = null;
@@ -193,5 +195,13 @@ public static class Host {
 		inventory.holderPanel = Make("holderPanel", inventory.holder);
 		Background(inventory);
 		Button("menu", o, "menuClicked");
+	}
+
+	static void Ad() {
+		GameObject o = Make("adManager");
+		adManager ad = o.AddComponent<adManager>();
+		ad.adText = Label("adText");
+		ad.closeButton = Button("close", o, "closeButtonVoid").gameObject;
+		ad.closeButton.SetActive(false);
 	}
 }

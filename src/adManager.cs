@@ -23,7 +23,7 @@ public class adManager : MonoBehaviour {
 		MobileAds.Initialize(appId);
 
 		// Instance is a shared singleton, so these handlers attach to the same object every time
-		// this scene starts.
+		// this scene starts; OnDestroy takes them off when the scene goes.
 		this.rewardBasedVideo = RewardBasedVideoAd.Instance;
 
 		 // Called when an ad request has successfully loaded.
@@ -43,6 +43,18 @@ public class adManager : MonoBehaviour {
 
 		this.RequestRewardBasedVideo();
     }
+	
+	// Reads the shared instance, since closeButtonVoid clears rewardBasedVideo.
+	void OnDestroy() {
+		RewardBasedVideoAd ad = RewardBasedVideoAd.Instance;
+		ad.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+		ad.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+		ad.OnAdOpening -= HandleRewardBasedVideoOpened;
+		ad.OnAdStarted -= HandleRewardBasedVideoStarted;
+		ad.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+		ad.OnAdClosed -= HandleRewardBasedVideoClosed;
+		ad.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
+	}
 	
 	/// <summary>
 	/// Wired to the close button, which only becomes visible after a load failure.

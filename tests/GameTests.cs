@@ -96,4 +96,30 @@ public class GameTests {
 		Host.aspect = 9f / 16;
 		Assert.Equal(columns, GameObject.Find("holder").GetComponent<GridLayoutGroup>().constraintCount);
 	}
+
+	[Fact]
+	public void EachAdvertGivesFiveKeys() {
+		Reset(0);
+		foreach (int keys in new[] { 5, 10 }) {
+			Assert.Contains("adText: advert is loading\n", Host.Step("ad"));
+			Assert.Equal(keys, PlayerPrefs.GetInt("keyCount"));
+			Assert.Equal(Host.Menu, SceneManager.GetActiveScene().name);
+		}
+	}
+
+	[Fact]
+	public void AdvertThatFailsToLoadGivesNoKey() {
+		Reset(3);
+		System.Environment.SetEnvironmentVariable("ADS_NO_FILL", "1");
+		try {
+			string screen = Host.Step("ad");
+			Assert.Contains("adText: advert failed to load\n", screen);
+			Assert.EndsWith("buttons: close\n", screen);
+			Host.Step("close");
+		} finally {
+			System.Environment.SetEnvironmentVariable("ADS_NO_FILL", null);
+		}
+		Assert.Equal(3, PlayerPrefs.GetInt("keyCount"));
+		Assert.Equal(Host.Menu, SceneManager.GetActiveScene().name);
+	}
 }
