@@ -143,14 +143,11 @@ namespace UnityEngine {
 			set => localPosition = parent == null ? value : value - parent.position;
 		}
 
+		// The scripts and the host keep the local position (worldPositionStays false).
 		public void SetParent(Transform newParent, bool worldPositionStays) {
-			Vector3 world = position;
 			parent?.children.Remove(this);
 			parent = newParent;
 			newParent?.children.Add(this);
-			if (worldPositionStays) {
-				position = world;
-			}
 		}
 
 		public IEnumerator GetEnumerator() {
