@@ -72,7 +72,8 @@ public class adManager : MonoBehaviour {
 	
 	public void HandleRewardBasedVideoLoaded(object sender, EventArgs args) {
 		MonoBehaviour.print("HandleRewardBasedVideoLoaded event received");
-		// The ad is shown immediately on load, without waiting for the player to ask.
+		// Only the first ad is shown, as soon as it loads; later loads wait for the next visit.
+		rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
 		showAd();
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for the Google Mobile Ads plug-in: no ad network is reached. A requested video loads on
 // the next frame, or fails with "No fill" where the environment variable ADS_NO_FILL is set, and
-// Show plays it through at once.
+// Show starts it at once and plays it through on the next frame.
 using System;
 using UnityEngine.SceneManagement;
 
@@ -52,8 +52,10 @@ namespace GoogleMobileAds.Api {
 			loaded = false;
 			OnAdOpening?.Invoke(this, EventArgs.Empty);
 			OnAdStarted?.Invoke(this, EventArgs.Empty);
-			OnAdRewarded?.Invoke(this, new Reward());
-			OnAdClosed?.Invoke(this, EventArgs.Empty);
+			SceneManager.pending.Enqueue(() => {
+				OnAdRewarded?.Invoke(this, new Reward());
+				OnAdClosed?.Invoke(this, EventArgs.Empty);
+			});
 		}
 	}
 }

@@ -100,9 +100,12 @@ public class GameTests {
 	[Fact]
 	public void EachAdvertGivesFiveKeys() {
 		Reset(0);
+		var log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
 		foreach (int keys in new[] { 5, 10 }) {
 			Assert.Contains("adText: advert is loading\n", Host.Step("ad"));
 			Assert.Equal(keys, PlayerPrefs.GetInt("keyCount"));
+			Assert.Equal(keys / 5, log.ToString().Split("VideoOpened").Length - 1);
 			Assert.Equal(Host.Menu, SceneManager.GetActiveScene().name);
 		}
 	}
