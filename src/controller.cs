@@ -145,7 +145,7 @@ public class controller : MonoBehaviour {
 			// on every pass.
 			this.name = spriteListAviator2[i].name;
 			// Keeps the text before the first "-", so "M416-Red" becomes "M416".
-			string[] parts = this.name.Split(char.Parse("-"));
+			string[] parts = this.name.Split('-');
 			this.name = parts.First();
 			spriteStringList.Add(this.name);
 			

@@ -36,7 +36,7 @@ public class inventoryManager : MonoBehaviour {
 			Sprite sprite = Resources.Load<Sprite>("ALL/"+item);
 			prefab.GetComponent<Image>().sprite = sprite;
 			
-			string[] parts = item.Split(char.Parse("-"));
+			string[] parts = item.Split('-');
 			// Renames this object; the label is the text before the first "-".
 			this.name = parts.First();
 			
