@@ -50,8 +50,7 @@ public class aviatorController : MonoBehaviour {
 		
 		// Appends the displayed label, which inventoryManager later uses as the Resources/ALL
 		// sprite name.
-		string[] stringArray = PlayerPrefsX.GetStringArray("inventory");
-		List<string> stringList = stringArray.ToList();
+		List<string> stringList = PlayerPrefsX.GetStringArray("inventory").ToList();
 		stringList.Add(recieveText.text);
 		PlayerPrefsX.SetStringArray("inventory", stringList.ToArray());
 	}

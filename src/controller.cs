@@ -112,8 +112,7 @@ public class controller : MonoBehaviour {
 		spriteImage = spriteListAviator2[itemNumber];
 		spriteString = spriteStringList[itemNumber];
 		
-		string[] stringArray = PlayerPrefsX.GetStringArray("inventory");
-		List<string> stringList = stringArray.ToList();
+		List<string> stringList = PlayerPrefsX.GetStringArray("inventory").ToList();
 		// Saves the sprite asset name, including any "-" suffix, which inventoryManager looks up
 		// under Resources/ALL.
 		stringList.Add(spriteListAviator2[itemNumber].name);

@@ -25,8 +25,7 @@ public class inventoryManager : MonoBehaviour {
 			canvas.GetComponent<Image>().sprite = other;
 			holder.GetComponent<GridLayoutGroup>().constraintCount = 3;
 		}
-		string[] stringArray = PlayerPrefsX.GetStringArray("inventory");
-		List<string> stringList = stringArray.ToList();
+		List<string> stringList = PlayerPrefsX.GetStringArray("inventory").ToList();
 		
 		foreach (var item in stringList)
 		{
