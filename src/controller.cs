@@ -60,12 +60,12 @@ public class controller : MonoBehaviour {
 		placeholderList.Add(GameObject.Find("HOLDER (1)"));
 		placeholderList.Add(GameObject.Find("PLACE"));
 		placeholderList.Add(GameObject.Find("HOLDER"));
-		foreach (GameObject i in placeholderList)
+		foreach (GameObject placeholder in placeholderList)
 		{
 			// Yields 2 to 9, so the crate folder needs at least 10 sprites.
 			int randomItem = Random.Range(2,10);
-			i.GetComponent<Image>().sprite = spriteListAviator2[randomItem];
-			i.GetComponentInChildren<Text>().text = spriteStringList[randomItem];
+			placeholder.GetComponent<Image>().sprite = spriteListAviator2[randomItem];
+			placeholder.GetComponentInChildren<Text>().text = spriteStringList[randomItem];
 		}
 	}
 	
@@ -138,8 +138,8 @@ public class controller : MonoBehaviour {
 		//for naming objects
 		for (int i=0;i<objectList.Count;i++){
 			// Assumes panels are named "Panel (0)" upward, one per sprite in load order.
-			GameObject g = GameObject.Find("Panel (" + i + ")");
-			g.GetComponent<Image>().sprite = spriteListAviator2[i];
+			GameObject panel = GameObject.Find("Panel (" + i + ")");
+			panel.GetComponent<Image>().sprite = spriteListAviator2[i];
 			// Uses this GameObject's name as scratch, so the object holding this script is renamed
 			// on every pass.
 			this.name = spriteListAviator2[i].name;
@@ -148,7 +148,7 @@ public class controller : MonoBehaviour {
 			this.name = parts.First();
 			spriteStringList.Add(this.name);
 			
-			g.GetComponentInChildren<Text>().text = spriteStringList[i];
+			panel.GetComponentInChildren<Text>().text = spriteStringList[i];
 		}
 	}
 }

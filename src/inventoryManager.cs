@@ -29,19 +29,19 @@ public class inventoryManager : MonoBehaviour {
 		
 		foreach (var item in stringList)
 		{
-			GameObject prefab = Instantiate(panelPrefab);
+			GameObject panel = Instantiate(panelPrefab);
 			// Each saved name must match a sprite in Resources/ALL; otherwise Load returns null
 			// and the panel has no image.
 			Sprite sprite = Resources.Load<Sprite>("ALL/"+item);
-			prefab.GetComponent<Image>().sprite = sprite;
+			panel.GetComponent<Image>().sprite = sprite;
 			
 			string[] parts = item.Split('-');
 			// Renames this object; the label is the text before the first "-".
 			this.name = parts.First();
 			
-			prefab.GetComponentInChildren<Text>().text = this.name;
+			panel.GetComponentInChildren<Text>().text = this.name;
 			// Passing false keeps the prefab's local layout values instead of its world position.
-			prefab.transform.SetParent(holderPanel.transform, false);
+			panel.transform.SetParent(holderPanel.transform, false);
 			
 		}
     }
